@@ -2,7 +2,7 @@ using System;
 using System.Data;
 using System.IO;
 using ICSharpCode.SharpZipLib.Zip;
-using ICSharpCode.SharpZipLib.Checksums;
+using ICSharpCode.SharpZipLib.Checksum;
 
 namespace SolvoRio.Code_Conversion.Shared
 {
