@@ -20,13 +20,13 @@ namespace SolvoRio.Code_Conversion.Shared
             {
                 switch (File_Name)
                 {
-                    case "EMSG.CSV":
+                    case SMK_RESCode_TableInfo.DNT_Filename:
                         rtn[0] = SMK_RESCode_TableInfo.TableName;
-                        rtn[1] = (SMK_RESCode_TableInfo.Sync_Mode);
+                        rtn[1] = SMK_RESCode_TableInfo.Sync_Mode;
                         break;
-                    case "ZREF016.CSV":
+                    case Country_TableInfo.DNT_Filename:
                         rtn[0] = Country_TableInfo.TableName;
-                        rtn[1] = (Country_TableInfo.Sync_Mode);
+                        rtn[1] = Country_TableInfo.Sync_Mode;
                         break;
                 }
             }
@@ -58,7 +58,7 @@ namespace SolvoRio.Code_Conversion.Shared
             switch (sTable_Type)
             {
                 case SMK_RESCode_TableInfo.TableName:
-                    SQL_Stat += "SMKRESPCODE ";
+                    SQL_Stat += SMK_RESCode_TableInfo.TableName + " ";
                     SMK_RESCode_TableInfo SMK = new SMK_RESCode_TableInfo();
                     sTable_Desc = SMK_RESCode_TableInfo.Table_Description;
 
@@ -76,7 +76,7 @@ namespace SolvoRio.Code_Conversion.Shared
                     }
                     break;
                 case Country_TableInfo.TableName:
-                    SQL_Stat += "COUNTRY ";
+                    SQL_Stat += Country_TableInfo.TableName + " ";
                     Country_TableInfo Country = new Country_TableInfo();
                     sTable_Desc = Country_TableInfo.Table_Description;
                     if (sMode == "INSERT")
