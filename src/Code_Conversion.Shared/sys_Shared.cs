@@ -120,12 +120,12 @@ namespace SolvoRio.Code_Conversion.Shared
                         continue;
                 }
 
-                Fd_All_Name += Fd_Inf[0].ToString() + ",";
+                Fd_All_Name += Fd_Inf[0] + ",";
 
-                if (Fd_Inf[1].ToString().Substring(0, 1) == "?")
-                { Fd_All_Value += "'" + Fd_Inf[1].ToString().Substring(1) + "',"; }
+                if (Fd_Inf[1].Substring(0, 1) == "?")
+                { Fd_All_Value += "'" + Fd_Inf[1].Substring(1) + "',"; }
                 else
-                { Fd_All_Value += "'" + drRecord[Fd_Inf[1].ToString()].ToString().Replace("'", "''") + "',"; }
+                { Fd_All_Value += "'" + drRecord[Fd_Inf[1]].ToString().Replace("'", "''") + "',"; }
             }
 
             Fd_All_Name = "(" + Fd_All_Name.Substring(0, Fd_All_Name.Length - 1) + ")VALUES";
@@ -154,9 +154,9 @@ namespace SolvoRio.Code_Conversion.Shared
                         continue;
                 }
 
-                if (Fd_Inf[2].ToString() == "Y")
+                if (Fd_Inf[2] == "Y")
                 {
-                    SQL_Stat += Fd_Inf[0].ToString() + "='" + drRecord[Fd_Inf[1].ToString()].ToString().Replace("'", "''") + "',";
+                    SQL_Stat += Fd_Inf[0] + "='" + drRecord[Fd_Inf[1]].ToString().Replace("'", "''") + "',";
                 }
             }
 
@@ -185,18 +185,18 @@ namespace SolvoRio.Code_Conversion.Shared
                         continue;
                 }
 
-                if (Fd_Inf[2].ToString() == "Y")
+                if (Fd_Inf[2] == "Y")
                 {
-                    Fd_Identity += Fd_Inf[0].ToString() + "='" + drRecord[Fd_Inf[1].ToString()].ToString().Replace("'", "''") + "',";
+                    Fd_Identity += Fd_Inf[0] + "='" + drRecord[Fd_Inf[1]].ToString().Replace("'", "''") + "',";
                 }
                 else
                 {
-                    Fd_Other += Fd_Inf[0].ToString() + "=";
+                    Fd_Other += Fd_Inf[0] + "=";
 
-                    if (Fd_Inf[1].ToString().Substring(0, 1) == "?")
-                    { Fd_Other += "'" + Fd_Inf[1].ToString().Substring(1) + "',"; }
+                    if (Fd_Inf[1].Substring(0, 1) == "?")
+                    { Fd_Other += "'" + Fd_Inf[1].Substring(1) + "',"; }
                     else
-                    { Fd_Other += "'" + drRecord[Fd_Inf[1].ToString()].ToString().Replace("'", "''") + "',"; }
+                    { Fd_Other += "'" + drRecord[Fd_Inf[1]].ToString().Replace("'", "''") + "',"; }
                 }
             }
 
@@ -276,7 +276,7 @@ namespace SolvoRio.Code_Conversion.Shared
             stream.SetLevel(compression);
 
             ZipEntry entry = new ZipEntry(Path.GetFileName(filesToZip));
-            entry.DateTime = System.DateTime.Now;
+            entry.DateTime = DateTime.Now;
             using (FileStream fs = File.OpenRead(filesToZip))
             {
                 byte[] data = new byte[fs.Length];
