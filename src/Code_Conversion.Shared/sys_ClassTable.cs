@@ -1,5 +1,3 @@
-using System.IO;
-
 namespace SolvoRio.Code_Conversion
 {
     //FieldName_Code_Conversion suppose to be the Field inside each Source CSV file
